@@ -1,0 +1,38 @@
+using GFramework;
+
+
+[FileHelpers.IgnoreFirst(1)]
+[FileHelpers.DelimitedRecord("\t")]
+public class ConfigDiamondsRecord
+{
+    public int ID;
+    public string Name;
+    public string Description;
+    public long Diamonds;
+}
+public class ConfigDiamonds : GConfigDataTable<ConfigDiamondsRecord>
+{
+	public ConfigDiamonds():base("ConfigDiamonds")
+	{
+	}
+	
+	protected override void OnDataLoaded()
+    {
+        this.RebuildIndexField<int>("ID");
+    }
+
+    /// <summary>
+    /// Linear search by ID; returns null when no row matches.
+    /// </summary>
+    public ConfigDiamondsRecord GetConfigDiamonds(int ID)
+    {
+      foreach(ConfigDiamondsRecord card in records)
+      {
+          if(card.ID == ID)
+          {
+              return card;
+          }
+      }
+        return null;
+    }
+}
