@@ -231,6 +231,7 @@ public class EnemyController : MonoBehaviour {
 			}
 		}
 
+		if (mIsDungeonBoss) DungeonManager.instance.mDungeonBossHP = mCurrentHP;
 		// The percentage is worked out as a TapOrcNumber before converting, so it stays valid when
 		// the HP values are too large for a float.
 		TapOrcNumber mHPVal = mCurrentHP * 100 / mMaxHP;

@@ -2,6 +2,7 @@ using GFramework;
 using UnityEngine;
 public class OnlineServiceManager : SingletonMono<OnlineServiceManager> {
 	private WWW mRequest;
+	public string mEventUrl = "http://events.example/giftcode/event?platform=android";
 
 	private bool mOnEventHalloween;
 	public bool IsOnEventHalloween{
@@ -27,7 +28,7 @@ public class OnlineServiceManager : SingletonMono<OnlineServiceManager> {
 		mTimer -= Time.deltaTime;
 		if (mTimer <= 0){
 			if (mRequest == null){
-				mRequest = new WWW("http://events.example/giftcode/event?platform=android");
+				mRequest = new WWW(mEventUrl);
 			}
 			mTimer = mUpdateTime;
 		}

@@ -1,0 +1,6 @@
+public enum MCSkillType {
+	CRIT_CLICKER,
+	CLONE_ATTACK,
+	CRIT_CHANCE,
+	GOLDLUCK
+}

@@ -1,0 +1,28 @@
+using GFramework;
+using UnityEngine;
+
+public class MapManager : SingletonMono<MapManager> {
+	public SpriteRenderer mBackground;
+	int mMap = 1;
+
+	protected override void Awake() {
+		base.Awake();
+		SpriteLoader.instance.PreloadSprite("Background");
+	}
+
+	public void ChangeMap(int map) {
+		mMap = map;
+		ConfigBGMapRecord bg = ConfigManager.instance.configBGMap.GetOneConfigBGMap(map);
+		if (bg != null) {
+			mBackground.sprite = SpriteLoader.instance.GetSprite("Background\\" + bg.ID_BG);
+		}
+	}
+
+	public void GoToDungeon() {
+		mBackground.sprite = Resources.Load<Sprite>("Background/dungeon");
+	}
+
+	public void LeaveDungeon() {
+		ChangeMap(mMap);
+	}
+}
