@@ -78,8 +78,9 @@ public static class Host {
 		var map = Make<MapManager>("MapManager");
 		map.mBackground = map.gameObject.AddComponent<SpriteRenderer>();
 
+		var diamonds = Make<DiamondSkillManager>("DiamondSkillManager");
 		foreach (var c in new Component[] { gameplay, canvas, popups, Make<GoldManager>("GoldManager"), mc, enemies,
-				Make<DiamondSkillManager>("DiamondSkillManager"), Make<FairyManager>("FairyManager"), halloween, veteran,
+				diamonds, Make<FairyManager>("FairyManager"), halloween, veteran,
 				sound, Make<TextIndicatorMgr>("TextIndicatorMgr"), map })
 			Fill(c, "");
 
@@ -87,6 +88,9 @@ public static class Host {
 			var v = f.GetValue(popups);
 			(v as GameObject ?? (v as Component)?.gameObject)?.SetActive(false);
 		}
+		// The scene wires the auto-tap buttons to their skills, as the engine's editor would.
+		diamonds.mBtnUpdateAutoTap.onClick.AddListener(diamonds.SkillAutoTap);
+		diamonds.mAutoTapToggleBtn.onClick.AddListener(diamonds.OnOffAutoTap);
 		canvas.mUIMCTab.mUIMCUpgradeElement.mUpgrade10Btn.gameObject.SetActive(false);
 		canvas.mUIMCTab.mUIMCUpgradeElement.mUpgrade100Btn.gameObject.SetActive(false);
 		canvas.mUIHeroTab.gameObject.SetActive(false);

@@ -132,7 +132,7 @@ public class EnemyController : MonoBehaviour {
 			int numTorn = 10;
 			// Gold is handed out in 10 drops of equal size, or as one drop when the total is under
 			// 10, so each share stays at least 1.
-			if (goldReward < 10)
+			if (goldReward / 10 < 1)
 			{
 				numTorn = 1;
 			}
@@ -152,7 +152,7 @@ public class EnemyController : MonoBehaviour {
 			{
 				TapOrcNumber goldReward = mBaseGoldReward * (100 + GFramework.Singleton<GameParameter>.instance.mIncrEnemyGold + GFramework.Singleton<GameParameter>.instance.mIncrEnemyGoldByArtifact) / 100;
 				int numTorn = 10;
-				if (goldReward < 10)
+				if (goldReward / 10 < 1)
 				{
 					numTorn = 1;
 				}

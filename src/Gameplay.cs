@@ -47,6 +47,8 @@ public class Gameplay : SingletonMono<Gameplay> {
 		MapManager.instance.ChangeMap(Map);
 		RefreshRelic();
 		SaveGameManager.instance.SaveGame();
+		// The dungeon opens from map 40: its button follows the map reached.
+		DungeonManager.instance.Init();
 	}
 
 	public void GoToDungeon() {
@@ -61,6 +63,7 @@ public class Gameplay : SingletonMono<Gameplay> {
 
 	public void Prestige() {
 		Map = 1;
+		CanvasManager.instance.mDungeonBtn.gameObject.SetActive(false);
 		InitEnemies();
 		MapManager.instance.ChangeMap(Map);
 		FairyManager.instance.Prestige();

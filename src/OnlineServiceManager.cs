@@ -68,8 +68,11 @@ public class OnlineServiceManager : SingletonMono<OnlineServiceManager> {
 				mOnEventHalloween = false;
 				mOnEventVeteran = false;
 				mUpdateTime = 30 * 4;
+				VeteranManager.instance.DisableEventVeteran();
+				HalloweenManager.instance.DisableEvent();
 			}
 			mRequest = null;
+			mTimer = mUpdateTime;
 		}
 	}
 

@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using GFramework;
+using TapOrcUtility;
 using UnityEngine;
 
 public class SaveGameManager : Singleton<SaveGameManager> {
@@ -57,6 +58,12 @@ public class SaveGameManager : Singleton<SaveGameManager> {
 		}
 	}
 
+	// Shown numbers are kept as shown, rounded: the save reads back whole numbers only.
+	static string Round(TapOrcNumber n) {
+		string s = (n * 10 + 5).ToSaveString();
+		return s.Length > 1 ? s.Substring(0, s.Length - 1) : "0";
+	}
+
 	public void SaveGame() {
 		GameParameter p = GameParameter.instance;
 		MainCharacter mc = MainCharacter.instance;
@@ -75,9 +82,9 @@ public class SaveGameManager : Singleton<SaveGameManager> {
 		mSGHighestLevel = p.mHighestLevel;
 		mSGTotalRelic = p.mTotalRelic;
 		mSGMCLevel = mc.MCLevel;
-		mSGBaseDmg = mc.MCBaseDame.ToSaveString();
+		mSGBaseDmg = Round(mc.MCBaseDame);
 		mSGCurrentPetID = mc.mCurrentPetID;
-		mSGGold = g.CurrentGold.ToSaveString();
+		mSGGold = Round(g.CurrentGold);
 		mSGDiamond = g.CurrentDiamond;
 		mSGRelic = g.CurrentRelic;
 		mSGCandy = g.CurrentCandy;

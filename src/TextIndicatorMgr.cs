@@ -14,9 +14,9 @@ public class TextIndicatorMgr : SingletonMono<TextIndicatorMgr> {
 		GameObject obj = mFonts[font].GetImage(text);
 		obj.name = text;
 		obj.transform.SetParent(transform);
-		obj.transform.position = position;
+		obj.transform.position += position;
 		obj.transform.localScale = Vector3.one * scale;
-		obj.transform.DOMove(position + move, moveTime);
+		obj.transform.DOMove(obj.transform.position + move, moveTime);
 		Destroy(obj, lifeTime);
 	}
 }

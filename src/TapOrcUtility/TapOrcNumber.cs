@@ -152,12 +152,12 @@ namespace TapOrcUtility
         {
             string numStr = string.Empty;
             int i = mE;
-            double num = Math.Abs(mNumber);
+            decimal num = (decimal)Math.Abs(mNumber);
             while (i >= 0)
             {
-                int temp = (int)Math.Floor(num);
+                int temp = Math.Min(9, (int)Math.Floor(num));
                 num -= temp;
-                num *= 10.0;
+                num *= 10;
                 numStr += temp.ToString();
 
                 --i;
