@@ -82,7 +82,15 @@ public class MCSkillManager : GFramework.Singleton<MCSkillManager> {
 				mCooldown[i] -= dt;
 			}
 		}
-		RefreshUI();
+		RefreshTimers();
+	}
+
+	// Only the timers change by themselves; levels and costs change through RefreshUI, gold through RefreshUIByGold.
+	private void RefreshTimers() {
+		for (int i = 0; i < mLevel.Length; i++) {
+			mBtns[i].mTimerTxt.text = Utility.Float2TimeStr(mActiveTime[i] > 0 ? mActiveTime[i] : mCooldown[i]);
+			mBtns[i].mActiveBtn.interactable = CanActive(i);
+		}
 	}
 
 	private void RefreshUI() {
@@ -91,9 +99,8 @@ public class MCSkillManager : GFramework.Singleton<MCSkillManager> {
 			btn.mNameTxt.text = mConfigs[i].NAME;
 			btn.mLevelTxt.text = mLevel[i].ToString();
 			btn.mCostTxt.text = GetCost(i).ToString();
-			btn.mTimerTxt.text = Utility.Float2TimeStr(mActiveTime[i] > 0 ? mActiveTime[i] : mCooldown[i]);
-			btn.mActiveBtn.interactable = CanActive(i);
 		}
+		RefreshTimers();
 		RefreshUIByGold();
 	}
 

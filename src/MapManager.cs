@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class MapManager : SingletonMono<MapManager> {
 	public SpriteRenderer mBackground;
-	int mMap = 1;
 
 	protected override void Awake() {
 		base.Awake();
@@ -11,7 +10,6 @@ public class MapManager : SingletonMono<MapManager> {
 	}
 
 	public void ChangeMap(int map) {
-		mMap = map;
 		ConfigBGMapRecord bg = ConfigManager.instance.configBGMap.GetOneConfigBGMap(map);
 		if (bg != null) {
 			mBackground.sprite = SpriteLoader.instance.GetSprite("Background\\" + bg.ID_BG);
@@ -23,6 +21,6 @@ public class MapManager : SingletonMono<MapManager> {
 	}
 
 	public void LeaveDungeon() {
-		ChangeMap(mMap);
+		ChangeMap(Gameplay.instance.Map);
 	}
 }
