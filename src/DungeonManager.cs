@@ -149,13 +149,14 @@ public class DungeonManager : GFramework.Singleton<DungeonManager>
 
 	public int GetTimeLeft()
 	{
-		// Returns seconds until mDungeonTime is a full day old, or 0 once it already is.
-		if (mDungeonTime.CompareTo(DateTime.Now.AddDays(-1)) < 0)
+		// Returns seconds until mDungeonTime, when the dungeon button comes back, or 0 once it has
+		// passed.
+		if (mDungeonTime.CompareTo(DateTime.Now) < 0)
 		{
 			return 0;
 		}
 
-		TimeSpan nextMineTime = mDungeonTime.Subtract(DateTime.Now.AddDays(-1));
+		TimeSpan nextMineTime = mDungeonTime.Subtract(DateTime.Now);
 
 		return (int)nextMineTime.TotalSeconds;
 	}

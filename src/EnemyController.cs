@@ -241,6 +241,7 @@ public class EnemyController : MonoBehaviour {
 
 	void OnCompleteHurtAnimation(Spine.AnimationState state, int trackIndex, int loopCount)
 	{
+		mSkeletonAnimation.state.Complete -= OnCompleteHurtAnimation;
 		mSkeletonAnimation.state.SetAnimation(0, mIdleAnimation, true);
 	}
 

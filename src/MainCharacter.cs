@@ -285,7 +285,9 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 	public void OnDoneSkill1(){
 		DOTween.Punch(()=>Camera.main.transform.position, y=>Camera.main.transform.position = y, Vector3.up, 1,10,1);
 		TapOrcNumber dmg = mRealDamage * MCSkillManager.instance.GetSkillValue(MCSkillType.CRIT_CLICKER);
-		EnemyManager.instance.CurEnemy.Attacked(dmg);
+		if (EnemyManager.instance.CurEnemy && EnemyManager.instance.CurEnemy.CanAttacked()){
+			EnemyManager.instance.CurEnemy.Attacked(dmg);
+		}
 		GameObject efx = Instantiate(mMCSkill1Efx) as GameObject;
 		efx.transform.position = this.gameObject.transform.position + new Vector3(0, 2, -0.5f);
 		Destroy(efx, 1);

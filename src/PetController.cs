@@ -91,6 +91,7 @@ public class PetController : MonoBehaviour
 	
 	private void OnCompleteSkillAnimation(Spine.AnimationState state, int trackIndex, int loopCount)
 	{
+		mAnimation.state.Complete -= OnCompleteSkillAnimation;
 		mAnimation.state.SetAnimation(0, "idle", true);
 	}
 }

@@ -30,8 +30,8 @@ public class SpineAniAutoDisable : MonoBehaviour {
         // Track 0 is cleared first so the animation plays from its start on every re-enable.
         mSkeletonAnimation.state.ClearTrack(0);
         mSkeletonAnimation.state.SetAnimation(0, mAnimation, false);
-        // Adds a handler on every enable without removing one, so handlers accumulate across
-        // re-enables.
+        // The handler is removed before it is added, so only one stays across re-enables.
+        mSkeletonAnimation.state.Complete -= OnCompleteAni;
         mSkeletonAnimation.state.Complete += OnCompleteAni;
     }
 

@@ -52,9 +52,10 @@ public class DungeonTests {
 	[Fact]
 	public void DayWrapsAfterFiveTimeLeftRunsToTheDaysEndAndMap40OpensIt() {
 		TestGame.Start("Map=40", "MCLevel=2", "GameVersion=1.0.0", TestGame.Strong, "DungeonDay=4", Hours(-26));
-		Assert.InRange(DungeonManager.instance.GetTimeLeft(), 22 * 3600 - 5, 22 * 3600);
+		Assert.Equal(0, DungeonManager.instance.GetTimeLeft());
 		Fight();
 		TestGame.Run("wait 1", "click mGetRewardBtn");
+		Assert.InRange(DungeonManager.instance.GetTimeLeft(), 22 * 3600 - 5, 22 * 3600);
 		Assert.Equal(0, DungeonManager.instance.mCurrentDay);
 		Assert.Equal("30", TestGame.Text("mDiamondTxt"));
 		TestGame.Start("Map=39", Hours(-26));

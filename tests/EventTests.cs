@@ -19,6 +19,8 @@ public class EventTests {
 		}
 		sServer?.Stop();
 		sServer = reply == null ? null : EventServer.Start(sPrefix, reply);
+		// One request first, so that a cold start's slow first reply costs the game no time.
+		for (WWW warm = new WWW(sPrefix + "giftcode/event"); !warm.isDone; ) Thread.Sleep(1);
 		return sPrefix + "giftcode/event";
 	}
 

@@ -1,3 +1,5 @@
+using System.Globalization;
+using TapOrcUtility;
 using Xunit;
 
 public class PrestigeSaveTests {
@@ -46,6 +48,11 @@ public class PrestigeSaveTests {
 		Assert.Equal("30 2 3 501 9 31 0 4818 1234 25 65 33 5 Free(Dungeon Reward) Free(Dungeon Reward) Auto Tap 10 Tap/s 3", state);
 		TestGame.Restart();
 		Assert.Equal(state, State());
+		// A device whose decimal separator is a comma reads the saved digits all the same.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		Assert.Equal("4818", new TapOrcNumber("4818").ToSaveString());
+		CultureInfo.CurrentCulture = culture;
 	}
 
 	[Fact]

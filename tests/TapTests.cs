@@ -134,5 +134,12 @@ public class TapTests {
 		TestGame.Run("call MainCharacter.OnDoneSkill1");
 		Assert.Equal(hp - 140, HP);
 		Assert.True(TestGame.Shown("mMCSkill1Efx(Clone)"));
+		// Four more kill the enemy; a strike while the next one grows in leaves it whole.
+		string strike = "call MainCharacter.OnDoneSkill1";
+		TestGame.Run(strike, strike, strike, strike, "wait 0.6");
+		Assert.Equal("2/10", TestGame.Text("mEnemyCounterText"));
+		hp = HP;
+		TestGame.Run(strike);
+		Assert.Equal(hp, HP);
 	}
 }

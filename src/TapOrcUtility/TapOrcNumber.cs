@@ -91,7 +91,7 @@ namespace TapOrcUtility
             {
                 mE = number.Length - 1;
                 number = number.Insert(1, ".");
-                mNumber = double.Parse(number);
+                mNumber = double.Parse(number, System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {
