@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -19,19 +20,22 @@ public class EventTests {
 		}
 		sServer?.Stop();
 		sServer = reply == null ? null : EventServer.Start(sPrefix, reply);
-		// One request first, so that a cold start's slow first reply costs the game no time.
-		for (WWW warm = new WWW(sPrefix + "giftcode/event"); !warm.isDone; ) Thread.Sleep(1);
 		return sPrefix + "giftcode/event";
 	}
 
-	// Steps frames in real time until the reply lands; gives the game seconds it took.
+	// Steps frames until the reply lands, holding them while a request is on its way, so that the
+	// network's speed costs the game no time; gives the game seconds it took.
 	static float Until(Func<OnlineServiceManager, bool> done) {
 		var clock = Stopwatch.StartNew();
+		var request = typeof(OnlineServiceManager).GetField("mRequest", BindingFlags.NonPublic | BindingFlags.Instance);
 		int frames = 0;
 		while (!done(OnlineServiceManager.instance) && clock.ElapsedMilliseconds < 5000) {
+			if (request.GetValue(OnlineServiceManager.instance) is WWW www && !www.isDone) {
+				Thread.Sleep(1);
+				continue;
+			}
 			Engine.Step();
 			frames++;
-			Thread.Sleep(1);
 		}
 		Assert.True(done(OnlineServiceManager.instance));
 		return frames / 30f;
