@@ -130,12 +130,12 @@ public class TapTests {
 	public void HeavenlyStrikeHitsForItsValueTimesTheTapDamage() {
 		TestGame.Start("Map=7", "Gold=100");
 		TestGame.Run("click mLearnBtn0", "click mActiveBtn0");
+		string strike = "call MainCharacter.OnDoneSkill1";
 		int hp = HP;
-		TestGame.Run("call MainCharacter.OnDoneSkill1");
+		TestGame.Run(strike);
 		Assert.Equal(hp - 140, HP);
 		Assert.True(TestGame.Shown("mMCSkill1Efx(Clone)"));
 		// Four more kill the enemy; a strike while the next one grows in leaves it whole.
-		string strike = "call MainCharacter.OnDoneSkill1";
 		TestGame.Run(strike, strike, strike, strike, "wait 0.6");
 		Assert.Equal("2/10", TestGame.Text("mEnemyCounterText"));
 		hp = HP;
