@@ -14,10 +14,7 @@ public class ConfigArtifactSkillRecord
 public class ConfigArtifactSkill : GConfigDataTable<ConfigArtifactSkillRecord>
 {
 
-	/// <summary>
-	/// Loads the same "ConfigArtifact" table name as ConfigArtifact.
-	/// </summary>
-	public ConfigArtifactSkill() : base("ConfigArtifact")
+	public ConfigArtifactSkill() : base("ConfigSkillArtifact")
 	{
 	}
 	

@@ -14,10 +14,7 @@ public class ConfigHeroSkillRecord
 public class ConfigHeroSkill : GConfigDataTable<ConfigHeroSkillRecord>
 {
 
-	/// <summary>
-	/// Loads the "ConfigSkill" table for hero skills.
-	/// </summary>
-	public ConfigHeroSkill() : base("ConfigSkill")
+	public ConfigHeroSkill() : base("ConfigHeroesSkill")
 	{
 	}
 	
