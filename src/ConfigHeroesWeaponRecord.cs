@@ -10,10 +10,10 @@ using FileHelpers;
 public class ConfigHeroesWeaponRecord
 {
 	public int HERO_ID;
-	public String WAEPON_NAME;
+	public String WEAPON_NAME;
 	public int BASE_DMG;
 	public int RID_LV_D;
 	public String SPECIAL_EFFECT;
 	public int BASE_EFFECT;
-	public int RIV_LV_EFFECT;
+	public int RID_LV_EFFECT;
 }

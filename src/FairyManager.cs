@@ -5,7 +5,7 @@ using System;
 public class FairyManager : SingletonMono<FairyManager> {
     private GameObject mFairyPrefab;
     private int BASE_F = 378;
-    private int RIV_LV_F = 15;
+    private int RID_LV_F = 15;
     private int FACTOR_F_G = 11; 
 
     private Vector3[] mFairyPath;
@@ -41,7 +41,7 @@ public class FairyManager : SingletonMono<FairyManager> {
 
         ConfigMapRecord configMap = ConfigManager.instance.configMap.GetConfigMap(Gameplay.instance.Map);
         BASE_F = configMap.BASE_F;
-        RIV_LV_F = configMap.RID_LV_F;
+        RID_LV_F = configMap.RID_LV_F;
         FACTOR_F_G = configMap.FACTOR_F_G;
 
         mFairyPath = iTweenPath.GetPath("Fairy_Path");
@@ -98,7 +98,7 @@ public class FairyManager : SingletonMono<FairyManager> {
         int map = Gameplay.instance.Map;
         // Fairy gold is a linear term plus a power term, raised by both percentage bonuses and
         // then multiplied by addGold. With bonuses of 10 and 5, the base is multiplied by 115/100.
-        TapOrcUtility.TapOrcNumber gold = FACTOR_F_G * map + TapOrcUtility.TapOrcNumber.TapOrcPow(BASE_F, map, RIV_LV_F);
+        TapOrcUtility.TapOrcNumber gold = FACTOR_F_G * map + TapOrcUtility.TapOrcNumber.TapOrcPow(BASE_F, map, RID_LV_F);
         gold = gold * (100 + GameParameter.instance.mIncrFairyGold + GameParameter.instance.mIncrFairyGoldByArtifact) / 100 * addGold;
 
         return gold.ToString();
@@ -115,7 +115,7 @@ public class FairyManager : SingletonMono<FairyManager> {
 
     private void AddGold(int addGold) {
         int map = Gameplay.instance.Map;
-        TapOrcUtility.TapOrcNumber gold = FACTOR_F_G * map + TapOrcUtility.TapOrcNumber.TapOrcPow(BASE_F, map, RIV_LV_F);
+        TapOrcUtility.TapOrcNumber gold = FACTOR_F_G * map + TapOrcUtility.TapOrcNumber.TapOrcPow(BASE_F, map, RID_LV_F);
         gold = gold * (100 + GameParameter.instance.mIncrFairyGold + GameParameter.instance.mIncrFairyGoldByArtifact) / 100 * addGold;
 
         GoldManager.instance.AddFairyGold(gold, tempTreasurePos);
