@@ -26,7 +26,7 @@ public class ConfigDailyMissionRecord
             this.RebuildIndexField<int>("ID");
         }
 
-        public ConfigDailyMissionRecord GetConfigDaylyMission(int id)
+        public ConfigDailyMissionRecord GetConfigDailyMission(int id)
         {
             // Looks up through the ID index built in OnDataLoaded.
             return this.FindRecordByIndex<int>("ID",id);

@@ -72,7 +72,7 @@ public class DiamondSkillManager : GFramework.SingletonMono<DiamondSkillManager>
 		if (mOnGuardianShield)
 		{
 			mEndGuardianShieldTime = System.DateTime.Parse(GFramework.Singleton<SaveGameManager>.instance.mSGEndGuardianShieldTime);
-			GFramework.Singleton<HeroManager>.instance.EnableSheild(mOnGuardianShield);
+			GFramework.Singleton<HeroManager>.instance.EnableShield(mOnGuardianShield);
 		}
 
 		for (int i = 0; i < 4; ++i)
@@ -145,7 +145,7 @@ public class DiamondSkillManager : GFramework.SingletonMono<DiamondSkillManager>
 		if (mOnGuardianShield && mEndGuardianShieldTime.CompareTo(System.DateTime.Now) <= 0)
 		{
 			mOnGuardianShield = false;
-			GFramework.Singleton<HeroManager>.instance.EnableSheild(mOnGuardianShield);
+			GFramework.Singleton<HeroManager>.instance.EnableShield(mOnGuardianShield);
 		}
 
 		if (mRainGoldTimer > 0f)
@@ -236,7 +236,7 @@ public class DiamondSkillManager : GFramework.SingletonMono<DiamondSkillManager>
 		mOnGuardianShield = true;
 		// The shield lasts one day of wall-clock time from activation.
 		mEndGuardianShieldTime = System.DateTime.Now.AddDays(1);
-		GFramework.Singleton<HeroManager>.instance.EnableSheild(mOnGuardianShield);
+		GFramework.Singleton<HeroManager>.instance.EnableShield(mOnGuardianShield);
 		RefreshUI();
 	}
 

@@ -57,7 +57,7 @@ public class HeroManager : Singleton<HeroManager> {
 		Debug.Log(bossName + " killed " + hero.mConfig.DISPLAY_NAME);
 	}
 
-	public void EnableSheild(bool enable) {
+	public void EnableShield(bool enable) {
 		mShield = enable;
 	}
 

@@ -64,7 +64,7 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 		return mBaseCritDamage + GameParameter.instance.mIncrMCCritDmg + GameParameter.instance.mIncrMCCritDmgByArtifact;
 	}
 
-	public TapOrcNumber MCBaseDame {
+	public TapOrcNumber MCBaseDamage {
 		get { return mBaseDamage; }
 	}
 
@@ -80,7 +80,7 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 		get { return mRealIncrDamage.ToString(); }
 	}
 
-	public TapOrcNumber MCBaseIncrDame {
+	public TapOrcNumber MCBaseIncrDamage {
 		get { return mBaseIncrDamage; }
 	}
 
@@ -180,7 +180,7 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 			mUITab.mIncrDmgTxt.text = '+' + MainCharacter.instance.MCRealIncrDamageStr;
 			mUITab.mMCLevelTxt.text = MainCharacter.instance.MCLevel.ToString();
 			mUITab.mMCCurDmgTxt.text = MainCharacter.instance.MCRealDamageStr;
-			mUITab.mMCBaseDmgTxt.text = MainCharacter.instance.MCBaseDame.ToString();
+			mUITab.mMCBaseDmgTxt.text = MainCharacter.instance.MCBaseDamage.ToString();
 		}
 	}
 
@@ -418,7 +418,7 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 		if (nLevel != 1 && nLevel != 10 && nLevel != 100){
 			return;
 		}
-		TapOrcNumber gold2Upgrade = GetGold2Update(nLevel);
+		TapOrcNumber gold2Upgrade = GetGold2Upgrade(nLevel);
 
 		if (GoldManager.instance.CurrentGold < gold2Upgrade){
 			return;
@@ -498,13 +498,13 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 	}
 
 	public void OnUpgradeBtnClick(){
-		if (GoldManager.instance.CurrentGold < GetGold2Update(1)){
+		if (GoldManager.instance.CurrentGold < GetGold2Upgrade(1)){
 			return;
 		}
 		LevelUp(1);
 	}
 
-	public TapOrcNumber GetGold2Update(int level){
+	public TapOrcNumber GetGold2Upgrade(int level){
 		if (level == 1){
 			return mGold2Up1Level;
 		} else if (level == 10){

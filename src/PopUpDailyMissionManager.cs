@@ -12,7 +12,7 @@ public class PopUpDailyMissionManager : MonoBehaviour {
 	public void Init() {
 		mMissions.Clear();
 		ConfigDailyMissionRecord r;
-		for (int id = 1; (r = ConfigManager.instance.configDailyMission.GetConfigDaylyMission(id)) != null; id++) {
+		for (int id = 1; (r = ConfigManager.instance.configDailyMission.GetConfigDailyMission(id)) != null; id++) {
 			mMissions.Add(r);
 		}
 		StartDay();

@@ -82,7 +82,7 @@ public class SaveGameManager : Singleton<SaveGameManager> {
 		mSGHighestLevel = p.mHighestLevel;
 		mSGTotalRelic = p.mTotalRelic;
 		mSGMCLevel = mc.MCLevel;
-		mSGBaseDmg = Round(mc.MCBaseDame);
+		mSGBaseDmg = Round(mc.MCBaseDamage);
 		mSGCurrentPetID = mc.mCurrentPetID;
 		mSGGold = Round(g.CurrentGold);
 		mSGDiamond = g.CurrentDiamond;

@@ -9,8 +9,8 @@ public class StartTests {
 		Assert.Equal((int)MCSkillType.CLONE_ATTACK, clone.SKILL_ID);
 		Assert.Equal("Shadow Clone", clone.NAME);
 		Assert.Equal("200", clone.FACTOR_S_G);
-		Assert.Equal(4, ConfigManager.instance.configDailyMission.GetConfigDaylyMission(2).Kind);
-		Assert.Null(ConfigManager.instance.configDailyMission.GetConfigDaylyMission(99));
+		Assert.Equal(4, ConfigManager.instance.configDailyMission.GetConfigDailyMission(2).Kind);
+		Assert.Null(ConfigManager.instance.configDailyMission.GetConfigDailyMission(99));
 		Assert.Equal(1, ConfigManager.instance.configMap.GetConfigMap(79).MAP);
 		Assert.Equal(80, ConfigManager.instance.configMap.GetConfigMap(80).MAP);
 		Assert.Equal(0, ConfigManager.instance.configBGMap.GetOneConfigBGMap(1).MAP);

@@ -40,7 +40,7 @@ public class TapTests {
 	[Fact]
 	public void UpgradePaysTheShownPriceForALevelAndItsDamage() {
 		TestGame.Start("Gold=5000");
-		TapOrcNumber price = MC.GetGold2Update(1);
+		TapOrcNumber price = MC.GetGold2Upgrade(1);
 		Assert.Equal("7", TestGame.Text("mGold2UpgradeTxt"));
 		TestGame.Run("click mUpgradeBtn");
 		Assert.True(Gold == 5000 - price);
@@ -56,12 +56,12 @@ public class TapTests {
 		TestGame.Run("click mUpgradeBtn", "click mUpgradeBtn");
 		Assert.False(TestGame.Shown("mUpgrade10Btn"));
 		TestGame.Run("click mUpgradeBtn", "wait 2");
-		TapOrcNumber gold = Gold, price = MC.GetGold2Update(10);
+		TapOrcNumber gold = Gold, price = MC.GetGold2Upgrade(10);
 		TestGame.Run("click mUpgrade10Btn", "wait 2");
 		Assert.Equal("14", Level);
 		Assert.True(Gold == gold - price);
 		gold = Gold;
-		price = MC.GetGold2Update(100);
+		price = MC.GetGold2Upgrade(100);
 		TestGame.Run("click mUpgrade100Btn", "wait 2.9");
 		Assert.Equal("114", Level);
 		Assert.True(Gold == gold - price);
@@ -77,7 +77,7 @@ public class TapTests {
 	[Fact]
 	public void BulkPricesAreTheSumsOfTheSinglePrices() {
 		TestGame.Start("Gold=1000000", "MCLevel=20", "GameVersion=1.0.0");
-		TapOrcNumber p10 = MC.GetGold2Update(10), p100 = MC.GetGold2Update(100), gold = Gold;
+		TapOrcNumber p10 = MC.GetGold2Upgrade(10), p100 = MC.GetGold2Upgrade(100), gold = Gold;
 		for (int i = 1; i <= 100; i++) {
 			TestGame.Run("click mUpgradeBtn");
 			if (i == 10) Assert.Equal(p10.ToString(), (gold - Gold).ToString());
