@@ -156,8 +156,8 @@ public class DungeonManager : GFramework.Singleton<DungeonManager>
 			return 0;
 		}
 
-		TimeSpan nextMineTime = mDungeonTime.Subtract(DateTime.Now);
+		TimeSpan timeLeft = mDungeonTime.Subtract(DateTime.Now);
 
-		return (int)nextMineTime.TotalSeconds;
+		return (int)timeLeft.TotalSeconds;
 	}
 }

@@ -129,17 +129,17 @@ public class EnemyController : MonoBehaviour {
 			// The Gold King pays five times the base gold, with both percentage bonuses added. For
 			// example, a base of 20 with bonuses of +30 and +20 gives 20*5*150/100 = 150.
 			TapOrcNumber goldReward = mBaseGoldReward * 5 * (100 + GFramework.Singleton<GameParameter>.instance.mIncrEnemyGold + GFramework.Singleton<GameParameter>.instance.mIncrEnemyGoldByArtifact) / 100;
-			int numTorn = 10;
+			int numDrops = 10;
 			// Gold is handed out in 10 drops of equal size, or as one drop when the total is under
 			// 10, so each share stays at least 1.
 			if (goldReward / 10 < 1)
 			{
-				numTorn = 1;
+				numDrops = 1;
 			}
-			TapOrcNumber goldReward2 = goldReward / numTorn;
-			for (int i = 0; i < numTorn; ++i)
+			TapOrcNumber goldPerDrop = goldReward / numDrops;
+			for (int i = 0; i < numDrops; ++i)
 			{
-				GoldManager.instance.AddEnemyGoldReward(goldReward2);
+				GoldManager.instance.AddEnemyGoldReward(goldPerDrop);
 			}
 		}
 		else if (mEnemyName == "Diamond King")
@@ -151,15 +151,15 @@ public class EnemyController : MonoBehaviour {
 			if (!mIsDungeonBoss)
 			{
 				TapOrcNumber goldReward = mBaseGoldReward * (100 + GFramework.Singleton<GameParameter>.instance.mIncrEnemyGold + GFramework.Singleton<GameParameter>.instance.mIncrEnemyGoldByArtifact) / 100;
-				int numTorn = 10;
+				int numDrops = 10;
 				if (goldReward / 10 < 1)
 				{
-					numTorn = 1;
+					numDrops = 1;
 				}
-				TapOrcNumber goldReward2 = goldReward / numTorn;
-				for (int i = 0; i < numTorn; ++i)
+				TapOrcNumber goldPerDrop = goldReward / numDrops;
+				for (int i = 0; i < numDrops; ++i)
 				{
-					GoldManager.instance.AddEnemyGoldReward(goldReward2);
+					GoldManager.instance.AddEnemyGoldReward(goldPerDrop);
 				}
 			}
 			else
@@ -234,8 +234,8 @@ public class EnemyController : MonoBehaviour {
 		if (mIsDungeonBoss) DungeonManager.instance.mDungeonBossHP = mCurrentHP;
 		// The percentage is worked out as a TapOrcNumber before converting, so it stays valid when
 		// the HP values are too large for a float.
-		TapOrcNumber mHPVal = mCurrentHP * 100 / mMaxHP;
-		CanvasManager.instance.mEnemyHPBar.value = mHPVal.ToFloat() / 100;
+		TapOrcNumber hpPercent = mCurrentHP * 100 / mMaxHP;
+		CanvasManager.instance.mEnemyHPBar.value = hpPercent.ToFloat() / 100;
 		CanvasManager.instance.mEnemyCurrentHP.text = mCurrentHP.ToString();
 	}
 

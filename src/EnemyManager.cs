@@ -76,11 +76,11 @@ public class EnemyManager : SingletonMono<EnemyManager> {
 
                 foreach (var enemyKey in enemiesStr) {
                     if (!this.mEnemiesDict.ContainsKey(enemyKey)) {
-                        var tmpEnemy = Resources.Load("Prefabs/Enemies/" + enemyKey) as GameObject;
-                        if (!tmpEnemy) {
+                        var enemyPrefab = Resources.Load("Prefabs/Enemies/" + enemyKey) as GameObject;
+                        if (!enemyPrefab) {
                             continue;
                         }
-                        this.mEnemiesDict[enemyKey] = tmpEnemy;
+                        this.mEnemiesDict[enemyKey] = enemyPrefab;
                     }
                 }
             }
@@ -144,11 +144,11 @@ public class EnemyManager : SingletonMono<EnemyManager> {
             var enemiesStr = oneConfigBGMap.ENEMY.Split(new char[] { ',' });
             foreach (var enemyKey in enemiesStr) {
                 if (!this.mEnemiesDict.ContainsKey(enemyKey)) {
-                    var tmpEnemy = Resources.Load("Prefabs/Enemies/" + enemyKey) as GameObject;
-                    if (!tmpEnemy) {
+                    var enemyPrefab = Resources.Load("Prefabs/Enemies/" + enemyKey) as GameObject;
+                    if (!enemyPrefab) {
                         continue;
                     }
-                    this.mEnemiesDict[enemyKey] = tmpEnemy;
+                    this.mEnemiesDict[enemyKey] = enemyPrefab;
                 }
             }
         }

@@ -62,7 +62,7 @@ public class FairyManager : SingletonMono<FairyManager> {
         }
     }
 
-    private Vector3 tempTreasurePos;
+    private Vector3 mTreasurePos;
 
     void Update() {
         // Fairies appear only from map 10 after the tutorial. The timer keeps counting while one
@@ -118,7 +118,7 @@ public class FairyManager : SingletonMono<FairyManager> {
         TapOrcUtility.TapOrcNumber gold = FACTOR_F_G * map + TapOrcUtility.TapOrcNumber.TapOrcPow(BASE_F, map, RID_LV_F);
         gold = gold * (100 + GameParameter.instance.mIncrFairyGold + GameParameter.instance.mIncrFairyGoldByArtifact) / 100 * addGold;
 
-        GoldManager.instance.AddFairyGold(gold, tempTreasurePos);
+        GoldManager.instance.AddFairyGold(gold, mTreasurePos);
         CanvasManager.instance.mFairyStatusImage.gameObject.SetActive(true);
         CanvasManager.instance.mFairyStatusText.gameObject.SetActive(true);
         CanvasManager.instance.mFairyStatusText.text = "+" + gold.ToString();
@@ -127,7 +127,7 @@ public class FairyManager : SingletonMono<FairyManager> {
     }
 
     public void GetRandomReward(Vector3 treasurePos) {
-        tempTreasurePos = treasurePos;
+        mTreasurePos = treasurePos;
 
         ++GameParameter.instance.mTotalTreasureOpened;
 

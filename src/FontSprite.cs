@@ -14,14 +14,14 @@ public class FontSprite {
 	public void Init(string name) {
 		// Loads every sprite under Resources/FontSprite/<name>, keyed by the first character of
 		// each sprite's name.
-		Sprite[] asprites = UnityEngine.Resources.LoadAll<Sprite> ("FontSprite/" + name);
-		for (int i = 0; i < asprites.Length; i++) {
-			char c = asprites [i].name [0];
+		Sprite[] sprites = UnityEngine.Resources.LoadAll<Sprite> ("FontSprite/" + name);
+		for (int i = 0; i < sprites.Length; i++) {
+			char c = sprites [i].name [0];
 			// Only the first sprite found for a character is kept, so names sharing a first letter
 			// do not replace it.
 			if (m_Sprites.ContainsKey (c))
 				continue;
-			m_Sprites.Add (c, asprites [i]);
+			m_Sprites.Add (c, sprites [i]);
 		}
 	}
 

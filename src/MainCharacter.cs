@@ -52,7 +52,7 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 	public int mRelicWhenPrestige;
 
 	private float mSpecialBtnTimer;
-	private int mSpecialBtnCouter;
+	private int mSpecialBtnCounter;
 
 	private float mDisableRowBtnTimer;
 	
@@ -103,13 +103,13 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 	}
 
 	public void Init(){
-		ConfigBaseFactorRecord sData = ConfigManager.instance.configBaseFactor.GetConfigBaseFactor();
-		this.BASE_D = sData.BASE_D;
-		this.RID_LV_D = sData.RID_LV_D;
-		this.FACTOR_G = sData.FACTOR_G;
-		this.BASE_G = sData.BASE_G; 
-		this.RID_LV_G = sData.RID_LV_G;
-		this.mMCName = sData.NAME;
+		ConfigBaseFactorRecord baseFactor = ConfigManager.instance.configBaseFactor.GetConfigBaseFactor();
+		this.BASE_D = baseFactor.BASE_D;
+		this.RID_LV_D = baseFactor.RID_LV_D;
+		this.FACTOR_G = baseFactor.FACTOR_G;
+		this.BASE_G = baseFactor.BASE_G; 
+		this.RID_LV_G = baseFactor.RID_LV_G;
+		this.mMCName = baseFactor.NAME;
 
 		// Tap damage starts equal to base damage so it is never left at its default before a save
 		// is applied; UpdateIncrDamageAndGold below recomputes it anyway.
@@ -205,8 +205,8 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 	/// </summary>
 	public TapOrcNumber GetMCDamagePerSecond(){
 		TapOrcNumber mcDPS = 0;
-		foreach (DamageRecord _ in mDmgPerSecondList)
-			mcDPS += _.mDmg;
+		foreach (DamageRecord record in mDmgPerSecondList)
+			mcDPS += record.mDmg;
 		return mcDPS;
 	}
 
@@ -228,8 +228,8 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 		}
 		mDmgPerSecondList.RemoveRange(0, deleteCount);
 		TapOrcNumber mcDPS = 0;
-		foreach (DamageRecord _ in mDmgPerSecondList)
-			mcDPS += _.mDmg;
+		foreach (DamageRecord record in mDmgPerSecondList)
+			mcDPS += record.mDmg;
 		CanvasManager.instance.mCurDPS.text = (mcDPS + HeroManager.instance.GetHeroesDPS()).ToString();
 		CanvasManager.instance.mCurTapDmg.text = mRealDamage.ToString();
 		CanvasManager.instance.mUIMCTab.mCurTapDmgTxt.text = mRealDamage.ToString();
@@ -256,10 +256,10 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 		}
 
 		if (mIsDoneGiant){
-			mDoneGaintTimer += Time.deltaTime;
-			if (mDoneGaintTimer >= 1){
+			mDoneGiantTimer += Time.deltaTime;
+			if (mDoneGiantTimer >= 1){
 				transform.DOScale(new Vector3(0.7f, 0.7f, 1), 0.5f);
-				mDoneGaintTimer = 0;
+				mDoneGiantTimer = 0;
 				mIsDoneGiant = false;
 			}
 		}
@@ -328,15 +328,15 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 			if (MCSkillManager.instance.IsSkillActive(MCSkillType.CLONE_ATTACK)){
 				dmg += dmg * MCSkillManager.instance.GetSkillValue(MCSkillType.CLONE_ATTACK) / 100;
 			}
-			var tempCrit = 0f;
+			var skillCritChance = 0f;
 			if(MCSkillManager.instance.IsSkillActive(MCSkillType.CRIT_CHANCE))
 			{
-				tempCrit = MCSkillManager.instance.GetSkillValue(MCSkillType.CRIT_CHANCE)/100f;
+				skillCritChance = MCSkillManager.instance.GetSkillValue(MCSkillType.CRIT_CHANCE)/100f;
 			}
 			// Crit chance is the base 0.05 plus bonuses plus the skill's percent as a fraction,
 			// for example 0.05 + 0.10 = 0.15. A crit multiplies damage by the integer crit damage,
 			// base 5.
-			if (UnityEngine.Random.Range(0.0f, 1.0f) <= GetCritChange() + tempCrit){
+			if (UnityEngine.Random.Range(0.0f, 1.0f) <= GetCritChange() + skillCritChance){
 				dmg *= GetCritDamage();
 				isCrit = true;
 			}
@@ -442,9 +442,9 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 		}
 
 		//check show special btn
-		mSpecialBtnCouter ++;
-		if (mSpecialBtnCouter >= 3){
-			mSpecialBtnCouter = 0;
+		mSpecialBtnCounter ++;
+		if (mSpecialBtnCounter >= 3){
+			mSpecialBtnCounter = 0;
 			ShowSpecialBtn(true);
 		}
 		if (nLevel != 1){
@@ -594,7 +594,7 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 
 	private int NUM_ATTACK = 6;
 	private bool mIsDoneGiant;
-	private float mDoneGaintTimer;
+	private float mDoneGiantTimer;
 
 	public PetController mPet;
 	public int mCurrentPetID = -1;

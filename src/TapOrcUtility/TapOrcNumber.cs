@@ -155,10 +155,10 @@ namespace TapOrcUtility
             decimal num = (decimal)Math.Abs(mNumber);
             while (i >= 0)
             {
-                int temp = Math.Min(9, (int)Math.Floor(num));
-                num -= temp;
+                int digit = Math.Min(9, (int)Math.Floor(num));
+                num -= digit;
                 num *= 10;
-                numStr += temp.ToString();
+                numStr += digit.ToString();
 
                 --i;
             }
