@@ -68,14 +68,14 @@ public class DiamondSkillManager : GFramework.SingletonMono<DiamondSkillManager>
 		mAutoTapBtnDisableSpr = Resources.Load<Sprite>("UIImage/BtnImage/tapDisable");
 		mAutoTapBtnImage.sprite = mAutoTapEnable ? mAutoTapBtnEnableSpr : mAutoTapBtnDisableSpr;
 
-		mOnGuardianShield = GFramework.Singleton<SaveGameManager>.instance.mSGOnGuardianShield > 0 ? true : false;
+		mOnGuardianShield = GFramework.Singleton<SaveGameManager>.instance.mSGOnGuardianShield > 0;
 		if (mOnGuardianShield)
 		{
 			mEndGuardianShieldTime = System.DateTime.Parse(GFramework.Singleton<SaveGameManager>.instance.mSGEndGuardianShieldTime);
 			GFramework.Singleton<HeroManager>.instance.EnableShield(mOnGuardianShield);
 		}
 
-		for (int i = 0; i < 4; ++i)
+		for (int i = 0; i < (int)DiamondSkillType.EDT_Max; ++i)
 		{
 			mFreePeak[i] = 0;
 		}
@@ -84,7 +84,7 @@ public class DiamondSkillManager : GFramework.SingletonMono<DiamondSkillManager>
 		if (GFramework.Singleton<SaveGameManager>.instance.mSGFreePeak != string.Empty)
 		{
 			string[] freePeakStringArray = GFramework.Singleton<SaveGameManager>.instance.mSGFreePeak.Split(';');
-			for (int i = 0; i < 4; ++i)
+			for (int i = 0; i < (int)DiamondSkillType.EDT_Max; ++i)
 			{
 				if (i < freePeakStringArray.Length)
 				{
@@ -391,7 +391,7 @@ public class DiamondSkillManager : GFramework.SingletonMono<DiamondSkillManager>
 	{
 		string saveFreePeak = string.Empty;
 
-		for (int i = 0; i < 4; ++i)
+		for (int i = 0; i < (int)DiamondSkillType.EDT_Max; ++i)
 		{
 			saveFreePeak += mFreePeak[i].ToString() + ';';
 		}

@@ -48,9 +48,6 @@ public class EnemyController : MonoBehaviour {
 		if (mIsBoss)
 		{
 			mBossTimer = 30f;
-		}
-		if (mIsBoss)
-		{
 			// Bosses grow to 1.2 times the target scale. Init scales the field in place, so
 			// calling it twice on a boss compounds the growth.
 			mScaleTarget *= 1.2f;
@@ -196,13 +193,12 @@ public class EnemyController : MonoBehaviour {
 			return;
 		}
 
-		TapOrcNumber dmgTemp = dmg;
 		if (mIsBoss)
 		{
 			// Bosses take double damage.
-			dmgTemp += dmgTemp;
+			dmg += dmg;
 		}
-		mCurrentHP -= dmgTemp;
+		mCurrentHP -= dmg;
 
 		if (mCurrentHP <= 0)
 		{

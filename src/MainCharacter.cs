@@ -288,7 +288,7 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 		if (EnemyManager.instance.CurEnemy && EnemyManager.instance.CurEnemy.CanAttacked()){
 			EnemyManager.instance.CurEnemy.Attacked(dmg);
 		}
-		GameObject efx = Instantiate(mMCSkill1Efx) as GameObject;
+		GameObject efx = Instantiate(mMCSkill1Efx);
 		efx.transform.position = this.gameObject.transform.position + new Vector3(0, 2, -0.5f);
 		Destroy(efx, 1);
 	}
@@ -375,7 +375,7 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 	/// continues from the 10 level total.
 	/// </summary>
 	public void UpdateIncrDamageAndGold(){
-		mBaseIncrDamage = TapOrcNumber.TapOrcPow(BASE_D, mLevel, RID_LV_D);;
+		mBaseIncrDamage = TapOrcNumber.TapOrcPow(BASE_D, mLevel, RID_LV_D);
 		TapOrcNumber tempValue = 0;
 		for (int i = 0; i < 10; i++){
 			

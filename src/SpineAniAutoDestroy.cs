@@ -7,16 +7,16 @@ using Spine.Unity;
 public class SpineAniAutoDestroy : MonoBehaviour {
 
 
-	private SkeletonAnimation mSkeletonAnimation ;
+	private SkeletonAnimation mSkeletonAnimation;
 
 	// Use this for initialization
 	void Start () 
 	{
-		mSkeletonAnimation  = gameObject.GetComponent<SkeletonAnimation> ();
+		mSkeletonAnimation = gameObject.GetComponent<SkeletonAnimation> ();
 		// Without a SkeletonAnimation on the same object nothing is subscribed and the object
 		// stays.
-		if (mSkeletonAnimation  != null) {
-			mSkeletonAnimation .state.Complete += AutoDestroy;
+		if (mSkeletonAnimation != null) {
+			mSkeletonAnimation.state.Complete += AutoDestroy;
 		}
 	}
 

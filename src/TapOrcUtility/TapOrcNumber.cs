@@ -93,10 +93,6 @@ namespace TapOrcUtility
                 number = number.Insert(1, ".");
                 mNumber = double.Parse(number, System.Globalization.CultureInfo.InvariantCulture);
             }
-            else
-            {
-
-            }
 
             Check();
         }
@@ -208,7 +204,7 @@ namespace TapOrcUtility
                 return new TapOrcNumber(1);
             }
 
-            TapOrcNumber ret = new TapOrcNumber(1.0, 0);
+            TapOrcNumber ret;
 
             if(n % 2 == 0)
             {
