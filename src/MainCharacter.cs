@@ -129,7 +129,7 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 			if (mBaseDamage == 0 || mBaseDamage == 1){
 				mBaseDamage 	= 1;
 				UpdateIncrDamageAndGold();
-				for (int i = SaveGameManager.instance.mSGMCLevel, j = 1; j < i; j++){
+				for (int level = 1; level < SaveGameManager.instance.mSGMCLevel; level++){
 					LevelUp();
 					UpdateIncrDamageAndGold();
 				}
