@@ -26,11 +26,11 @@ public class ConfigDiamonds : GConfigDataTable<ConfigDiamondsRecord>
     /// </summary>
     public ConfigDiamondsRecord GetConfigDiamonds(int ID)
     {
-      foreach(ConfigDiamondsRecord card in records)
+      foreach(ConfigDiamondsRecord record in records)
       {
-          if(card.ID == ID)
+          if(record.ID == ID)
           {
-              return card;
+              return record;
           }
       }
         return null;
